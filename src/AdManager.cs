@@ -31,6 +31,8 @@ public class AdManager : MonoBehaviour {
 	/// </summary>
 	public void ShowAd ( string zone , string placement )
 	{
+		curAd = placement;
+
 		ShowOptions options = new ShowOptions();
 		options.resultCallback = AdCallbackhandler;
 
@@ -43,8 +45,6 @@ public class AdManager : MonoBehaviour {
 		{
 			Debug.Log ( "Waiting for ad ..." );
 
-			// curAd is only compared, never assigned here, so these branches depend on it being
-			// set elsewhere.
 			if ( curAd == doubleCoinsAd )
 			{
 				EventManager.TriggerEvent ( "double_coins_error" , null );

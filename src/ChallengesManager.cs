@@ -145,6 +145,8 @@ public class ChallengesManager : MonoBehaviour
         yield return new WaitForSeconds(0.75f);
         completeProgressTxt.gameObject.SetActive(false);
         check.SetActive(true);
+        coins.AddCoin(challengeReward);
+        PlayRewardClip();
         yield return new WaitForSeconds(0.25f);
         rewardSystem.gameObject.SetActive(true);
         rewardSystem.StartCoroutine(rewardSystem.InitilaiseRewardSlider());

@@ -96,6 +96,7 @@ public class GameCenter : MonoBehaviour {
 
 	void Start ()
 	{
+		Social.localUser.Authenticate ( AuthCallback );
 	}
 		
 	/// <summary>
@@ -223,5 +224,6 @@ public class GameCenter : MonoBehaviour {
 
 	public static void ShowLeaderboard ( object o )
 	{
+		Social.ShowLeaderboardUI ();
 	}
 }

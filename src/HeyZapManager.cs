@@ -57,21 +57,37 @@ public class HeyZapManager : MonoBehaviour
 
 	bool IsSomeAdReady(string placement) 
 	{
-		return false;
+		return HZInterstitialAd.IsAvailable(placement);
 	}
 
 	void ShowInterstitial(string placement) 
 	{
 		HZShowOptions options = new HZShowOptions();
+		options.Tag = placement;
+		HZInterstitialAd.ShowWithOptions(options);
 	}
 
 	public void ShowRewardedVideo(string placement) 
 	{
+		requestedPlacement = placement;
 		HZIncentivizedShowOptions options = new HZIncentivizedShowOptions();
+		options.Tag = placement;
+		HZIncentivizedAd.ShowWithOptions(options);
 	}
 
 	public void ShowSomeAd( int lvlNumber )
 	{
+		if (PlayerSettings.noAds)
+			return;
+
+		foreach (string placement in GetPlacementSuffics(lvlNumber))
+		{
+			if (IsSomeAdReady(placement))
+			{
+				ShowInterstitial(placement);
+				break;
+			}
+		}
 	}
 
 	/// <summary>
@@ -108,6 +124,8 @@ public class HeyZapManager : MonoBehaviour
 
 	void LoadAdOnStart() 
 	{
+		HZInterstitialAd.Fetch();
+		HZIncentivizedAd.Fetch();
 	}
 
 	/// <summary>

@@ -78,6 +78,8 @@ public class PauseGame : MonoBehaviour
         isPaused = false;
         pauseRaycaster.enabled = false;
         pauseUI.SetActive(false);
+        pauseBtn.SetActive(true);
+        pauseBtnCollider.SetActive(true);
     }
 
     /// <summary>

@@ -23,6 +23,8 @@ public class Purchaser : MonoBehaviour, IStoreListener
 	{
 		DontDestroyOnLoad ( gameObject );
 
+		EventManager.StartListening ( "restore_iap" , RestorePurchases );
+
 		// Skips initialization when a store controller already exists from an earlier instance.
 		if (m_StoreController == null)
 		{
@@ -108,6 +110,11 @@ public class Purchaser : MonoBehaviour, IStoreListener
 		}
 	}
 
+	public void RestorePurchases(object o)
+	{
+		RestorePurchases();
+	}
+
 	public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
 	{
 		Debug.Log("OnInitialized: PASS");
@@ -143,6 +150,8 @@ public class Purchaser : MonoBehaviour, IStoreListener
 		if (String.Equals(args.purchasedProduct.definition.id, removeAdsID, StringComparison.Ordinal))
 		{
 			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+
+			PlayerSettings.OffAds();
 		}
         else
 		{

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ButtonClick : MonoBehaviour
+{
+    public AudioSource source;
+    public AudioClip clickClip;
+
+    public void PlayButtonClick()
+    {
+        source.PlayOneShot(clickClip);
+    }
+}
