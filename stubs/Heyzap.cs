@@ -21,24 +21,15 @@ namespace Heyzap
     {
     }
 
-    public static class HZInterstitialAd
+    // What both ad kinds share: the tags fetched, the ads available and the display listener.
+    class AdUnit
     {
-        public delegate void AdDisplayListener(string adState, string adTag);
-
-        // Every tag fetched, in order (for the tests).
-        public static readonly List<string> fetches = new List<string>();
-
-        static readonly HashSet<string> availableTags = new HashSet<string>();
-        static AdDisplayListener listener;
-
-        public static void SetDisplayListener(AdDisplayListener displayListener) => listener = displayListener;
-
-        public static void Fetch() => Fetch("default");
-
-        public static void Fetch(string tag) => fetches.Add(tag);
+        public readonly List<string> fetches = new List<string>();
+        public System.Action<string, string> listener;
+        readonly HashSet<string> availableTags = new HashSet<string>();
 
         // Making an ad available fires "available".
-        public static void SetAvailable(string tag, bool available)
+        public void SetAvailable(string tag, bool available)
         {
             if (!available)
             {
@@ -50,12 +41,11 @@ namespace Heyzap
             listener?.Invoke("available", tag);
         }
 
-        public static bool IsAvailable(string tag) => availableTags.Contains(tag);
+        public bool IsAvailable(string tag) => availableTags.Contains(tag);
 
-        // Fires "show" then "hide" and uses the ad up, or "failed" when none is available.
-        public static void ShowWithOptions(HZShowOptions options)
+        // Fires "show", the result if any, and "hide", and uses the ad up; "failed" when none is available.
+        public void Show(string tag, string result)
         {
-            string tag = options.Tag;
             if (!availableTags.Remove(tag))
             {
                 listener?.Invoke("failed", tag);
@@ -63,58 +53,53 @@ namespace Heyzap
             }
 
             listener?.Invoke("show", tag);
+            if (result != null)
+                listener?.Invoke(result, tag);
             listener?.Invoke("hide", tag);
         }
+    }
+
+    public static class HZInterstitialAd
+    {
+        public delegate void AdDisplayListener(string adState, string adTag);
+
+        static readonly AdUnit unit = new AdUnit();
+
+        // Every tag fetched, in order (for the tests).
+        public static List<string> fetches => unit.fetches;
+
+        public static void SetDisplayListener(AdDisplayListener displayListener) => unit.listener = (state, tag) => displayListener(state, tag);
+
+        public static void Fetch() => unit.fetches.Add("default");
+
+        public static void SetAvailable(string tag, bool available) => unit.SetAvailable(tag, available);
+
+        public static bool IsAvailable(string tag) => unit.IsAvailable(tag);
+
+        public static void ShowWithOptions(HZShowOptions options) => unit.Show(options.Tag, null);
     }
 
     public static class HZIncentivizedAd
     {
         public delegate void AdDisplayListener(string adState, string adTag);
 
+        static readonly AdUnit unit = new AdUnit();
+
         // Whether the next shown ad is watched to the end (set by the host or a test).
         public static bool completeNext = true;
 
         // Every tag fetched, in order (for the tests).
-        public static readonly List<string> fetches = new List<string>();
+        public static List<string> fetches => unit.fetches;
 
-        static readonly HashSet<string> availableTags = new HashSet<string>();
-        static AdDisplayListener listener;
+        public static void SetDisplayListener(AdDisplayListener displayListener) => unit.listener = (state, tag) => displayListener(state, tag);
 
-        public static void SetDisplayListener(AdDisplayListener displayListener) => listener = displayListener;
+        public static void Fetch() => unit.fetches.Add("default");
 
-        public static void Fetch() => Fetch("default");
+        public static void SetAvailable(string tag, bool available) => unit.SetAvailable(tag, available);
 
-        public static void Fetch(string tag) => fetches.Add(tag);
+        public static bool IsAvailable(string tag) => unit.IsAvailable(tag);
 
-        // Making an ad available fires "available".
-        public static void SetAvailable(string tag, bool available)
-        {
-            if (!available)
-            {
-                availableTags.Remove(tag);
-                return;
-            }
-
-            availableTags.Add(tag);
-            listener?.Invoke("available", tag);
-        }
-
-        public static bool IsAvailable(string tag) => availableTags.Contains(tag);
-
-        // Fires "show", the result (complete, or incomplete when completeNext is false) and "hide", and uses
-        // the ad up; fires "failed" when none is available.
-        public static void ShowWithOptions(HZIncentivizedShowOptions options)
-        {
-            string tag = options.Tag;
-            if (!availableTags.Remove(tag))
-            {
-                listener?.Invoke("failed", tag);
-                return;
-            }
-
-            listener?.Invoke("show", tag);
-            listener?.Invoke(completeNext ? "incentivized_result_complete" : "incentivized_result_incomplete", tag);
-            listener?.Invoke("hide", tag);
-        }
+        public static void ShowWithOptions(HZIncentivizedShowOptions options) =>
+            unit.Show(options.Tag, completeNext ? "incentivized_result_complete" : "incentivized_result_incomplete");
     }
 }

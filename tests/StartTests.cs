@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StartTests : SceneTest
+{
+    [Fact]
+    public void MainMenuShowsTheCurrentBallAndPlay()
+    {
+        Assert.Equal(MenuStates.States.MainMenu, MenuStates.curState);
+        Assert.Equal("el scorcho", GameObject.Find("BallNameText").GetComponent<Text>().text);
+        Assert.True(Host.Press("PlayButton"));
+        Assert.Equal(MenuStates.States.Game, MenuStates.curState);
+    }
+}
