@@ -4,7 +4,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXPlayer,
-        WindowsPlayer,
         IPhonePlayer,
         Android
     }

@@ -14,7 +14,7 @@ namespace UnityEngine
         public bool mute;
         public float volume = 1f;
         public float pitch = 1f;
-        [SerializeField] bool playing;
+        bool playing;
 
         // Every clip PlayOneShot was asked to play, in order (for the tests); a copy starts with none.
         [NonSerialized] public List<AudioClip> oneShots = new List<AudioClip>();

@@ -4,7 +4,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         // The Rigidbody on this object or the nearest parent, as Unity attaches it.
         internal Rigidbody attachedRigidbody

@@ -79,8 +79,8 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, Callbacks> cache = new Dictionary<Type, Callbacks>();
 
-        public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy,
-            OnTriggerEnter, OnMouseUpAsButton, OnApplicationPause, OnApplicationQuit;
+        public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnTriggerEnter,
+            OnMouseUpAsButton, OnApplicationPause, OnApplicationQuit;
 
         public static Callbacks For(Type type)
         {

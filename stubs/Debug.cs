@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Host.Log(Text(message));
 
-        public static void LogWarning(object message) => Host.Log("Warning: " + Text(message));
-
         public static void LogError(object message) => Host.LogError(Text(message));
 
         static string Text(object message) => message?.ToString() ?? "Null";

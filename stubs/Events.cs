@@ -12,12 +12,9 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent
     {
-        [SerializeField]
         List<Delegate> listeners = new List<Delegate>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
 
         public void Invoke()
         {
@@ -29,7 +26,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0>
     {
-        [SerializeField]
         List<Delegate> listeners = new List<Delegate>();
 
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);

@@ -21,10 +21,9 @@ namespace Heyzap
     {
     }
 
-    // What both ad kinds share: the tags fetched, the ads available and the display listener.
+    // What both ad kinds share: the ads available and the display listener.
     class AdUnit
     {
-        public readonly List<string> fetches = new List<string>();
         public System.Action<string, string> listener;
         readonly HashSet<string> availableTags = new HashSet<string>();
 
@@ -65,12 +64,11 @@ namespace Heyzap
 
         static readonly AdUnit unit = new AdUnit();
 
-        // Every tag fetched, in order (for the tests).
-        public static List<string> fetches => unit.fetches;
-
         public static void SetDisplayListener(AdDisplayListener displayListener) => unit.listener = (state, tag) => displayListener(state, tag);
 
-        public static void Fetch() => unit.fetches.Add("default");
+        public static void Fetch()
+        {
+        }
 
         public static void SetAvailable(string tag, bool available) => unit.SetAvailable(tag, available);
 
@@ -88,16 +86,13 @@ namespace Heyzap
         // Whether the next shown ad is watched to the end (set by the host or a test).
         public static bool completeNext = true;
 
-        // Every tag fetched, in order (for the tests).
-        public static List<string> fetches => unit.fetches;
-
         public static void SetDisplayListener(AdDisplayListener displayListener) => unit.listener = (state, tag) => displayListener(state, tag);
 
-        public static void Fetch() => unit.fetches.Add("default");
+        public static void Fetch()
+        {
+        }
 
         public static void SetAvailable(string tag, bool available) => unit.SetAvailable(tag, available);
-
-        public static bool IsAvailable(string tag) => unit.IsAvailable(tag);
 
         public static void ShowWithOptions(HZIncentivizedShowOptions options) =>
             unit.Show(options.Tag, completeNext ? "incentivized_result_complete" : "incentivized_result_incomplete");

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (no Unity on these machines): the player loop, run by the example host and the tests.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine.UI;
 
@@ -139,7 +138,7 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        // Back to an empty world: every object destroyed at once (with OnDisable and OnDestroy), time at 0.
+        // Back to an empty world: every object destroyed at once (with OnDisable), time at 0.
         public static void Reset()
         {
             foreach (GameObject go in GameObject.all.ToArray())

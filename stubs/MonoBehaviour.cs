@@ -31,13 +31,6 @@ namespace UnityEngine
                     coroutine.done = true;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in coroutines)
-                if (ReferenceEquals(coroutine.owner, this) && coroutine.routine == routine)
-                    coroutine.done = true;
-        }
-
         public void StopAllCoroutines() => StopCoroutines(this);
 
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0f);

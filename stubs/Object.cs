@@ -90,7 +90,7 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        // Destroys at once: OnDisable and OnDestroy as Unity sends them, then the object counts as null.
+        // Destroys at once: OnDisable as Unity sends it, then the object counts as null.
         internal static void DestroyNow(Object obj)
         {
             if (obj is null || obj.destroyed)
@@ -131,8 +131,6 @@ namespace UnityEngine
                 behaviour.Deactivate();
                 if (behaviour is MonoBehaviour mono)
                     MonoBehaviour.Forget(mono);
-                if (behaviour.awoken)
-                    Host.Call(behaviour, behaviour.callbacks.OnDestroy);
                 Behaviour.all.Remove(behaviour);
             }
             component.destroyed = true;
@@ -177,7 +175,7 @@ namespace UnityEngine
                     field.SetValue(to, CopyValue(field.GetValue(from), map));
         }
 
-        // Unity's rule for what it serializes: public or [SerializeField] fields of serializable types.
+        // Unity's rule for what it serializes: public fields of serializable types.
         // The engine's own components keep all their state.
         static bool IsSerialized(FieldInfo field)
         {
@@ -185,8 +183,7 @@ namespace UnityEngine
                 return false;
             if (field.DeclaringType.Assembly == typeof(Object).Assembly)
                 return true;
-            return (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
-                && !field.IsInitOnly && IsSerializable(field.FieldType);
+            return field.IsPublic && !field.IsInitOnly && IsSerializable(field.FieldType);
         }
 
         static bool IsSerializable(Type type)

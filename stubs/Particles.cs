@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        [SerializeField] bool playing;
+        bool playing;
 
         public bool isPlaying => playing;
 

@@ -18,10 +18,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
-
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -37,7 +34,7 @@ namespace UnityEngine
                 if (box.Raycast(ray, maxDistance, out float distance) && (!found || distance < hitInfo.distance))
                 {
                     found = true;
-                    hitInfo = new RaycastHit { collider = box, point = ray.origin + ray.direction * distance, distance = distance };
+                    hitInfo = new RaycastHit { collider = box, distance = distance };
                 }
             return found;
         }

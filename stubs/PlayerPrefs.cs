@@ -42,7 +42,7 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Entries[key] = value;
 
-        public static string GetString(string key, string defaultValue = "") =>
+        public static string GetString(string key, string defaultValue) =>
             Entries.TryGetValue(key, out object stored) && stored is string text ? text : defaultValue;
 
         public static void SetString(string key, string value) => Entries[key] = value;

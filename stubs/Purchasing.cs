@@ -7,15 +7,12 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
@@ -31,7 +28,6 @@ namespace UnityEngine.Purchasing
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args);
         void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
     }
@@ -42,31 +38,25 @@ namespace UnityEngine.Purchasing
         void InitiatePurchase(Product product);
     }
 
-    public interface IStoreExtension
-    {
-    }
-
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
+        T GetExtension<T>();
     }
 
-    public interface IAppleExtensions : IStoreExtension
+    public interface IAppleExtensions
     {
         void RestoreTransactions(Action<bool> callback);
     }
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; }
         public string storeSpecificId => id;
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
@@ -130,7 +120,7 @@ namespace UnityEngine.Purchasing
 
         public static ConfigurationBuilder Instance(StandardPurchasingModule module) => new ConfigurationBuilder();
 
-        public void AddProduct(string id, ProductType type) => products.Add(new ProductDefinition(id, type));
+        public void AddProduct(string id, ProductType type) => products.Add(new ProductDefinition(id));
     }
 
     public static class UnityPurchasing
@@ -171,7 +161,7 @@ namespace UnityEngine.Purchasing
                 }
             }
 
-            public T GetExtension<T>() where T : IStoreExtension => this is T extension ? extension : default;
+            public T GetExtension<T>() => this is T extension ? extension : default;
 
             // Restoring delivers nothing again: only PayNextPurchase makes a purchase pay.
             public void RestoreTransactions(Action<bool> callback) => callback(true);

@@ -41,7 +41,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Degrees360(ex), Degrees360(ey), Degrees360(ez));
             }
-            set => this = Euler(value);
         }
 
         public static Quaternion Euler(float x, float y, float z)
@@ -83,9 +82,6 @@ namespace UnityEngine
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 1f - 1E-06f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
         static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 

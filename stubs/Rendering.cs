@@ -4,7 +4,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material material;
-        public bool enabled = true;
     }
 
     public class Material : Object

@@ -21,13 +21,8 @@ namespace UnityEngine
             public string userName => "Player";
             public string id => "local-player";
             public bool underage => false;
-            public bool authenticated { get; private set; }
 
-            public void Authenticate(Action<bool> callback)
-            {
-                authenticated = true;
-                callback(true);
-            }
+            public void Authenticate(Action<bool> callback) => callback(true);
         }
     }
 }
@@ -39,7 +34,6 @@ namespace UnityEngine.SocialPlatforms
         string userName { get; }
         string id { get; }
         bool underage { get; }
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 }

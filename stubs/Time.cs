@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; } = Step;
 
-        public static float unscaledDeltaTime => Step;
-
         public static float time => (float)timeAsDouble;
 
         public static float realtimeSinceStartup => (float)realTime;

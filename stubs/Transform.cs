@@ -18,10 +18,22 @@ namespace UnityEngine
         public Transform parent
         {
             get => parentTransform;
-            set => SetParent(value);
+            set
+            {
+                if (ReferenceEquals(value, parentTransform))
+                    return;
+                Vector3 worldPosition = position;
+                Quaternion worldRotation = rotation;
+                Vector3 worldScale = lossyScale;
+                gameObject.ChangeActivation(() =>
+                {
+                    Attach(value);
+                    position = worldPosition;
+                    rotation = worldRotation;
+                    localScale = value is null ? worldScale : Divide(worldScale, value.lossyScale);
+                });
+            }
         }
-
-        public int childCount => children.Count;
 
         public Vector3 position
         {
@@ -38,29 +50,6 @@ namespace UnityEngine
         public Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public Vector3 right => rotation * Vector3.right;
-
-        public Vector3 up => rotation * Vector3.up;
-
-        public Vector3 forward => rotation * Vector3.forward;
-
-        public void SetParent(Transform parent, bool worldPositionStays = true)
-        {
-            if (ReferenceEquals(parent, parentTransform))
-                return;
-            Vector3 worldPosition = position;
-            Quaternion worldRotation = rotation;
-            Vector3 worldScale = lossyScale;
-            gameObject.ChangeActivation(() =>
-            {
-                Attach(parent);
-                if (worldPositionStays)
-                {
-                    position = worldPosition;
-                    rotation = worldRotation;
-                    localScale = parent is null ? worldScale : Divide(worldScale, parent.lossyScale);
-                }
-            });
-        }
 
         public Transform GetChild(int index) => children[index];
 

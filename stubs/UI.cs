@@ -23,8 +23,8 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        [SerializeField] float currentValue;
-        [SerializeField] float max = 1f;
+        float currentValue;
+        float max = 1f;
 
         // Kept within 0..maxValue.
         public float value

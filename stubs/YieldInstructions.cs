@@ -5,12 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
     // Waits in scaled time, so it never ends while Time.timeScale is 0.
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -21,15 +17,14 @@ namespace UnityEngine
     }
 
     // Resumes in the next frame.
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal readonly string methodName;
-        internal readonly IEnumerator routine;
         internal bool done;
         // Yielded IEnumerators run nested: the top one runs, the one below resumes when it ends.
         readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
@@ -41,22 +36,12 @@ namespace UnityEngine
         {
             this.owner = owner;
             this.methodName = methodName;
-            this.routine = routine;
             routines.Push(routine);
         }
 
-        // A yielded Coroutine waits for its end; anything else waits for a later frame, WaitForSeconds also for its time.
-        internal bool Ready
-        {
-            get
-            {
-                if (waitingFor is Coroutine other)
-                    return other.done;
-                if (Time.frameCount <= yieldFrame)
-                    return false;
-                return !(waitingFor is WaitForSeconds) || Time.timeAsDouble >= resumeAt - Time.Tolerance;
-            }
-        }
+        // Anything yielded waits for a later frame, WaitForSeconds also for its time.
+        internal bool Ready => Time.frameCount > yieldFrame
+            && (!(waitingFor is WaitForSeconds) || Time.timeAsDouble >= resumeAt - Time.Tolerance);
 
         // Runs the coroutine up to its next yield.
         internal void Step()
