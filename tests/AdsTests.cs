@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
-public class AdsTests : LateJobTest
+public class AdsTests : SceneTest
 {
     AdManager ads => AdManager.instance;
 

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class PlayerTests : RunTest
+public class PlayerTests : SceneTest
 {
     string RestartScore => GameObject.Find("RestartScoreText").GetComponent<TMPro.TMP_Text>().text;
 

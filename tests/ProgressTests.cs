@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class ProgressTests : RunTest
+public class ProgressTests : SceneTest
 {
     string Bar => gm.rewardSystem.progressText.text;
 

@@ -3,39 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public abstract class RunTest : SceneTest
-{
-    protected PlayerController Ball => gm.playerController;
-
-    protected Transform At(float x, float z)
-    {
-        Transform t = new GameObject("Spot").transform;
-        t.position = new Vector3(x, 0, z);
-        return t;
-    }
-
-    protected Transform Ahead(float z) => At(Ball.transform.position.x, z);
-
-    protected int Active(string tag) => Host.Objects.Count(o => o.activeInHierarchy && o.tag == tag);
-
-    protected string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
-    protected void SaveAndLoad(params (string key, int value)[] prefs)
-    {
-        foreach (var p in prefs)
-            PlayerPrefs.SetInt(p.key, p.value);
-        PlayerPrefs.Save();
-        Load();
-    }
-
-    protected void Die()
-    {
-        gm.pooler.SpawnBowlingShoe(Ahead(2));
-        Host.Run(2f);
-    }
-}
-
-public class RunTests : RunTest
+public class RunTests : SceneTest
 {
     [Fact]
     public void RunBringsPinsAndObstaclesInPhasesFasterOverTime()

@@ -5,45 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public abstract class LateJobTest : SceneTest
-{
-    protected static void Tap(float x, float y)
-    {
-        Host.MouseDown(x, y);
-        Host.Frame();
-        Host.MouseUp();
-        Host.Frame();
-    }
-
-    protected static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (int i = 0; i < seconds * Host.FramesPerSecond && !done(); i++)
-            Host.Frame();
-        return done();
-    }
-
-    protected static Transform At(float x, float z)
-    {
-        Transform t = new GameObject("SpawnHere").transform;
-        t.position = new Vector3(x, 0, z);
-        return t;
-    }
-
-    protected static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
-
-    // A run that ends near the best (5): a yellow pin (+4), then an obstacle, and the continue offer opens.
-    protected void DieNearBest(string startButton = "PlayButton")
-    {
-        PlayerPrefs.SetInt("Highscore", 5);
-        Assert.True(Host.Press(startButton));
-        gm.pooler.SpawnCoinBoostPin(At(0, 3));
-        Assert.True(RunUntil(() => Score.score == 4, 1f));
-        gm.pooler.SpawnBowlingShoe(At(0, 3));
-        Assert.True(RunUntil(() => ContinueGame.instance.continuePanel.activeSelf, 3f));
-    }
-}
-
-public class SettingsTests : LateJobTest
+public class SettingsTests : SceneTest
 {
     [Fact]
     public void SettingsPersistAndTakeEffect()

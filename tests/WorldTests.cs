@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
 
-public class WorldTests : LateJobTest
+public class WorldTests : SceneTest
 {
     // Pins put in the lanes (they stop where the ball dies), then a run that ends on the restart screen.
     DialogueTrigger[] PinsAfterARun(params float[] zs)
