@@ -1,9 +1,7 @@
-using System;
 using GameAnalyticsSDK;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class SettingsTests : SceneTest
 {

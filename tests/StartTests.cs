@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class StartTests : SceneTest
@@ -8,7 +7,7 @@ public class StartTests : SceneTest
     public void MainMenuShowsTheCurrentBallAndPlay()
     {
         Assert.Equal(MenuStates.States.MainMenu, MenuStates.curState);
-        Assert.Equal("el scorcho", GameObject.Find("BallNameText").GetComponent<Text>().text);
+        Assert.Equal("el scorcho", Text("BallNameText"));
         Assert.True(Host.Press("PlayButton"));
         Assert.Equal(MenuStates.States.Game, MenuStates.curState);
     }
