@@ -49,6 +49,7 @@ public static class GameScene
         music.fadeSpeed = 2f;
         music.source = music.gameObject.AddComponent<AudioSource>();
         music.defaultTrack = Clip("DefaultTrack");
+        music.source.clip = music.defaultTrack;
         music.bonusClips = new[] { Clip("BonusTrack1"), Clip("BonusTrack2") };
         music.unlockClip = Clip("UnlockTrack");
         buttonClick = new GameObject("ButtonClick").AddComponent<ButtonClick>();
@@ -87,7 +88,6 @@ public static class GameScene
 
         // Player
         GameObject playerObj = new GameObject("PlayerController");
-        Box(playerObj, new Vector3(1f, 1f, 1f));
         playerObj.AddComponent<Rigidbody>().isKinematic = true;
         PlayerController player = playerObj.AddComponent<PlayerController>();
         PlayerCollision collision = playerObj.AddComponent<PlayerCollision>();
@@ -95,8 +95,10 @@ public static class GameScene
         Shield shield = playerObj.AddComponent<Shield>();
         player.steerSpeed = 0.01f;
         player.maxX = 2.3f;
-        player.ballTransform = Obj("Ball", playerObj.transform, new Vector3(0, 0.5f, 0)).transform;
-        player.ballRenderer = Art(player.ballTransform.gameObject, "Ball");
+        // The hit box goes with the ball, on a holder that does not spin, so a hidden ball touches nothing.
+        player.ballTransform = Obj("Ball", playerObj.transform, Vector3.zero).transform;
+        Box(player.ballTransform.gameObject, new Vector3(1f, 1f, 1f));
+        player.ballRenderer = Art(Obj("BallModel", player.ballTransform, new Vector3(0, 0.5f, 0)), "Ball");
         player.ballTransform.gameObject.SetActive(false);
         player.startRotateSpeed = 540f;
         player.rotateSpeedIncrease = 30f;
@@ -570,6 +572,9 @@ public static class GameScene
         distance.minDist = -22f;
         distance.thisEvent = new UnityEvent();
         distance.thisEvent.AddListener(rotate.StartRotation);
+        distance.callExtraEvent = true;
+        distance.extraEvent = new UnityEvent();
+        distance.extraEvent.AddListener(() => popcorn.SwapShadow(1));
         return root;
     }
 

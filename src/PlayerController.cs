@@ -55,7 +55,7 @@ public class PlayerController : MonoBehaviour
     {
         if (canMove)
         {
-            ballTransform.Rotate(rotateSpeed * Time.deltaTime, 0, 0);
+            ballRenderer.transform.Rotate(rotateSpeed * Time.deltaTime, 0, 0);
         }
 
         // No steering while time is stopped (paused, or an ad left it at 0).

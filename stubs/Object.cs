@@ -208,10 +208,12 @@ namespace UnityEngine
                     return map.TryGetValue(obj, out Object copy) ? copy : obj;
                 case string _:
                     return value;
+                // A listener's target, or the objects a lambda captured, lead to the copies.
                 case Delegate del:
                     return Delegate.Combine(Array.ConvertAll(del.GetInvocationList(), d =>
-                        d.Target is Object target && map.TryGetValue(target, out Object newTarget)
-                            ? Delegate.CreateDelegate(d.GetType(), newTarget, d.Method) : d));
+                        d.Target is Object target ? (map.TryGetValue(target, out Object newTarget)
+                            ? Delegate.CreateDelegate(d.GetType(), newTarget, d.Method) : d)
+                        : d.Target != null ? Delegate.CreateDelegate(d.GetType(), CopyValue(d.Target, map), d.Method) : d));
                 case Array array:
                     Array newArray = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
                     for (int i = 0; i < array.Length; i++)

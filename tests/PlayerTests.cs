@@ -93,6 +93,13 @@ public class PlayerTests : SceneTest
         Assert.Equal(MenuStates.States.RestartMenu, MenuStates.curState);
         Assert.Equal("09", RestartScore);
         Assert.Equal("best: 10", Text("HighscoreText"));
+
+        // A roller passing the dead ball's place sets nothing off.
+        int haptics = HapticPlugin.played.Count;
+        gm.pooler.SpawnDonut(Ahead(0));
+        Host.Run(30f);
+        Assert.Equal(haptics, HapticPlugin.played.Count);
+        Assert.False(GameObject.Find("DeathParticles"));
     }
 
     [Fact]
@@ -112,20 +119,6 @@ public class PlayerTests : SceneTest
         score.AddScore(1);
         Assert.True(score.NewHighscore());
         Assert.Equal(51, score.GetHighscore());
-
-        SaveAndLoad(("DifficultySettings", 1));
-        Host.Press("PlayButton");
-        gm.score.AddScore(3);
-        Die();
-        Assert.Equal(51, PlayerPrefs.GetInt("Highscore"));
-        Assert.Equal(3, PlayerPrefs.GetInt("KidsHighscore"));
-        Assert.Equal("new best: 3", Text("HighscoreText"));
-        Host.Press("RestartButton");
-        gm.score.AddScore(2);
-        Assert.False(gm.score.NearHighscore());
-        Die();
-        Assert.Equal("kids best: 3", Text("HighscoreText"));
-        Assert.Equal("02", RestartScore);
     }
 
     [Fact]

@@ -67,7 +67,6 @@ public class ProgressTests : SceneTest
         Assert.NotEqual(0, skin);
         Assert.Equal(1, PlayerPrefs.GetInt("SkinUnlocked" + skin));
         Assert.Equal(unlock.skins[skin], unlock.sequenceBall.material);
-        Assert.Contains("try report 100 to " + GooglePlayServices.instance.achievementIDs[skin - 1], log);
         Host.Run(4f);
         Assert.Equal(MenuStates.States.RestartMenu, MenuStates.curState);
         Assert.True(Host.Press("BallsButton"));

@@ -7,7 +7,7 @@ public class RunTests : SceneTest
     public void RunBringsPinsAndObstaclesInPhasesFasterOverTime()
     {
         Host.Press("PlayButton");
-        Ball.GetComponent<BoxCollider>().enabled = false;
+        Ball.ballTransform.GetComponent<BoxCollider>().enabled = false;
         float floorZ = gm.floorManager.curParent.position.z;
         Host.Run(4f);
         Assert.True(Active("RegPin") > 0 && Active("Obstacle") > 0);
@@ -30,7 +30,7 @@ public class RunTests : SceneTest
         Assert.Equal(GameStates.States.Rainbow, GameStates.curState);
         Assert.Equal(MusicStates.States.Bonus, MusicStates.curState);
         Assert.Equal("RainbowFloor", gm.floorManager.floorRenderers[0].material.name);
-        Ball.GetComponent<BoxCollider>().enabled = false;
+        Ball.ballTransform.GetComponent<BoxCollider>().enabled = false;
         Host.Run(10f);
         Assert.True(Active("Coin") > 0);
         Assert.Equal(0, Active("Obstacle"));

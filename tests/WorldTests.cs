@@ -39,6 +39,7 @@ public class WorldTests : SceneTest
     public void MusicFollowsTheRunRainbowAndUnlock()
     {
         AudioSource music = gm.musicTransition.source;
+        Assert.True(music.isPlaying && music.clip.name == "DefaultTrack");
         PlayerPrefs.SetInt("SeccionCoins", 100);
         Host.Press("PlayButton");
         Host.Run(1f);
@@ -67,11 +68,15 @@ public class WorldTests : SceneTest
         PopcornBox box = Object.FindObjectOfType<PopcornBox>();
         Vector3 piece = box.popcornPieces[0].localPosition;
         Assert.True(RunUntil(() => box.hasFallen, 2f));
+        Assert.True(box.shadows[1].activeSelf && !box.shadows[0].activeSelf);
         Host.Run(0.2f);
         Assert.NotEqual(piece, box.popcornPieces[0].localPosition);
         Rigidbody popcorn = box.physicsPopcorn[0].GetComponent<Rigidbody>();
         Assert.False(popcorn.isKinematic);
         Assert.Single(popcorn.forces);
+        box.transform.parent.gameObject.SetActive(false);
+        gm.pooler.SpawnPopcornBox(At(0, 30));
+        Assert.True(box.shadows[0].activeSelf && !box.shadows[1].activeSelf);
 
         gm.pooler.SpawnSauceBottle(At(0, 40));
         SauceBottle bottle = Object.FindObjectOfType<SauceBottle>();
