@@ -188,8 +188,8 @@ public class PauseGame : MonoBehaviour
     }
 
     /// <summary>
-    /// Going to the background mid-countdown cancels it, leaving timeScale at 0 and the text
-    /// hidden.
+    /// Going to the background mid-run opens the pause menu, after cancelling a running resume
+    /// countdown.
     /// </summary>
     void OnApplicationPause(bool goToBackground)//Disable pause menu when user alt tabs
     {
@@ -201,6 +201,7 @@ public class PauseGame : MonoBehaviour
             {
                 if (isCounting)
                     BreakCountDown();
+                Pause();
             }
         }
         else

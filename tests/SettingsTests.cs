@@ -114,6 +114,10 @@ public class SettingsTests : SceneTest
     [Fact]
     public void ResumeCountdownStepsInRealTimeAndStopsInTheBackground()
     {
+        PauseGame pause = gm.gamePanel.GetComponent<PauseGame>();
+        Host.ApplicationPause(true);
+        Host.ApplicationPause(false);
+        Assert.False(pause.isPaused);
         Host.Press("PlayButton");
         Host.Run(0.5f);
         Tap(970, 1800);
@@ -132,5 +136,21 @@ public class SettingsTests : SceneTest
         Assert.False(countdown.gameObject.activeSelf);
         Host.Run(1f);
         Assert.Equal(0f, Time.timeScale);
+        Assert.True(pause.pauseUI.activeSelf);
+
+        Host.Press("ResumeButton");
+        Host.Run(1.9f);
+        Assert.Equal(1f, Time.timeScale);
+        float floorZ = gm.floorManager.curParent.position.z;
+        Host.Run(1f);
+        Assert.NotEqual(floorZ, gm.floorManager.curParent.position.z);
+        Host.ApplicationPause(true);
+        Host.ApplicationPause(false);
+        Assert.True(pause.pauseUI.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Host.Press("ResumeButton");
+        Host.Run(1.9f);
+        Tap(970, 1800);
+        Assert.True(pause.isPaused);
     }
 }
