@@ -52,6 +52,7 @@ public class Coins : MonoBehaviour
     public static void SetToZeroUnusedSessionCoins()
     {
         PlayerPrefs.SetInt(unusedSessionCoinString, 0);
+        sessionsCoins = 0;
     }
 
     public void DecreaseCoins()

@@ -35,8 +35,7 @@ public class HeyZapManager : MonoBehaviour
 	private bool musicMutedOnAds;
 
 	/// <summary>
-	/// Keeps the first instance; a later duplicate removes only this component, and the rest of
-	/// Start still runs for it.
+	/// Keeps the first instance; a later duplicate removes only this component and stops there.
 	/// </summary>
 	private void Start() 
 	{
@@ -46,7 +45,10 @@ public class HeyZapManager : MonoBehaviour
 		} 
 
 		else
+		{
 			Destroy (this);
+			return;
+		}
 
 		HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
 
