@@ -9,7 +9,7 @@ public class ExtraObject : MonoBehaviour
     private void OnEnable()
     {
         // Extra objects appear only in Normal difficulty once the score reaches the milestone.
-        if(Score.score >= milestoneScore && (int)DifficultyLevel.curLevel == (int)DifficultyLevel.Levels.Standard)//Continues as long as current score is higher than milestone score
+        if(Score.score >= milestoneScore && DifficultyLevel.curLevel == DifficultyLevel.Levels.Standard)//Continues as long as current score is higher than milestone score
         {
             // Range gives 0 to 99, so a probability of 30 means a 30 percent chance, 0 never and
             // 100 always.
