@@ -11,11 +11,11 @@ public class CheckPercent : MonoBehaviour
 
     void Start()
     {
-        Text text1 = GetComponent<Text>();
-        if (text1 != null)
+        Text text = GetComponent<Text>();
+        if (text != null)
         {
             // Reads continueShowPercent once, in Start.
-            text1.text = startText + "\n" + score.continueShowPercent + middleText + "\n" + endText;
+            text.text = startText + "\n" + score.continueShowPercent + middleText + "\n" + endText;
         }
     }
 	

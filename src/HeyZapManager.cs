@@ -138,7 +138,7 @@ public class HeyZapManager : MonoBehaviour
 		if (UnityEngine.Application.isEditor)
 			return;
 
-		HZInterstitialAd.AdDisplayListener _cbStock = delegate(string adState, string adTag) {
+		HZInterstitialAd.AdDisplayListener interstitialListener = delegate(string adState, string adTag) {
 			if(adState.Equals("show"))
 			{
 				AddShow();
@@ -174,7 +174,7 @@ public class HeyZapManager : MonoBehaviour
 			{
 			}
 		};
-		HZInterstitialAd.SetDisplayListener(_cbStock);
+		HZInterstitialAd.SetDisplayListener(interstitialListener);
 
 		HZIncentivizedAd.AdDisplayListener listener = delegate(string adState, string adTag) {
 			if(adState.Equals("incentivized_result_complete"))

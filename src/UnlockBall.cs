@@ -133,8 +133,8 @@ public class UnlockBall : MonoBehaviour
     {
         unlockBtn.raycastTarget = false;
         coins.DecreaseCoins();
-        int num = Random.Range(0, unlockableSkins.Count);
-        Material newSkinMat = unlockableSkins[num];
+        int randomIndex = Random.Range(0, unlockableSkins.Count);
+        Material newSkinMat = unlockableSkins[randomIndex];
         unlockableSkins.Remove(newSkinMat);
         StartCoroutine(UnlockSequence(newSkinMat));
     }
@@ -178,17 +178,17 @@ public class UnlockBall : MonoBehaviour
     /// </summary>
     int NewSkinID(Material newMaterial)
     {
-        int num = 0;
+        int skinID = 0;
         for(int i = 0; i < skins.Length; i ++)
         {
             if(newMaterial == skins[i])
             {
-                num = i;
+                skinID = i;
                 break;
             }
         }
 
-        return num;
+        return skinID;
     }
 
     //Updates preview ball if the current skin is still locked
